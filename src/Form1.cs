@@ -63,6 +63,7 @@ namespace TeeGame
 						
 			//Build the tree to use with the program
 			BuildTree();
+			label2.Text = "Select a tee to be removed...";
 
 			if(Registeration.IsRegistered() == false &&  Registeration.IsExpired() == true)
 				{
@@ -84,8 +85,6 @@ namespace TeeGame
 			{
 				btnUnReg.Visible = false;
 			}
-
-			label2.Text = "Select a tee to be removed...";
 		}
 
 		/// <summary>

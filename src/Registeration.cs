@@ -40,6 +40,31 @@ namespace TeeGame
             return false;
         }
 
+        /// <summary>
+        /// Stores the code as "Encrypted" only when it decrypts to a text ending in "Registered".
+        /// </summary>
+        public static bool Register(string sEncrypted)
+        {
+            try
+            {
+                byte[] arr_enc = Convert.FromBase64String(sEncrypted);
+                string sDecrypted = lorreza.CryptEx.DecryptString(lorreza.CryptEx.ByteArrayToString(arr_enc), key, iv);
+                if (sDecrypted.EndsWith("Registered") == false)
+                {
+                    return false;
+                }
+            }
+            catch (Exception ex)
+            {
+
+                return false;
+            }
+
+            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE", true);
+            rk.CreateSubKey("ALBETIA").CreateSubKey("TeeGame").SetValue("Encrypted", sEncrypted);
+            return true;
+        }
+
         public static bool IsExpired()
         {
             string sEncrypted = string.Empty;
