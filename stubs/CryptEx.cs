@@ -2,7 +2,6 @@
 // members the game calls. Text is encrypted with DES; the cipher bytes travel as a string of one
 // character per byte.
 using System;
-using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 

@@ -102,8 +102,7 @@ namespace TeeGame.Tests
 		[Fact]
 		public void FirstStartRecordsTheTrialAndOpensAFullBoard()
 		{
-			EmptyRegistry();
-			using(Form1 form = Start())
+			using(Form1 form = StartTrial())
 			{
 				Assert.NotNull(Stored());
 				foreach(string hole in Holes)
