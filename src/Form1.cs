@@ -632,7 +632,9 @@ namespace TeeGame
 				// or DarkBlue.
 				firstColor = toEval.BackColor; //Set this to the color of peg selected first
 
-				if(CanJump(toEval) == true) //If we CAN jump this peg...
+				// Only a peg (Cyan, or DarkBlue in the starting hole) may jump: an empty hole has
+				// nothing to move.
+				if((firstColor == Color.Cyan || firstColor == Color.DarkBlue) && CanJump(toEval) == true) //If we CAN jump this peg...
 				{
 					toEval.BackColor = Color.Brown; //Set the color of this peg to Brown (that means it is selected for jumping)
 					Jumping = true; //Flip jumping to true
@@ -1057,6 +1059,7 @@ namespace TeeGame
 		{
 			How2Play h = new How2Play();
 			h.ShowDialog();
+			h.Dispose();
 		}
 	}
 }

@@ -165,6 +165,11 @@ namespace TeeGame.Tests
 				Click(form, "btnC3", "btnA1");
 				Assert.Equal(Color.Brown, Get(form, "btnB2").BackColor);
 				Assert.Equal("Moves: 1", Get(form, "label1").Text);
+				// An empty hole cannot jump, even with a peg (C3) beside it and an empty hole (D4) beyond.
+				Click(form, "btnE5", "btnC3");
+				Assert.NotNull(Warning(form, "btnB2"));
+				Assert.Equal(Color.Brown, Get(form, "btnB2").BackColor);
+				Assert.Equal("Pegs: 12", Get(form, "label3").Text);
 			}
 		}
 
