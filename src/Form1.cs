@@ -924,7 +924,7 @@ namespace TeeGame
 			if(current != null)
 			{
 				current.Value.Enabled = false;
-				// Disabling stops clicks until PreOrderTraversal turns the buttons back on.
+				// Disabling stops clicks until EnableAll turns the buttons back on.
 				// DarkGray matches none of the colours the move rules use.
 				current.Value.BackColor = Color.DarkGray;
 				DisableAll(current.BottomLeft);
@@ -1008,17 +1008,16 @@ namespace TeeGame
 
 		#region Reset
 		/// <summary>
-		/// Differs from PreorderTraversal only by letter case and parameters. This one refills the
-		/// board: every hole becomes an enabled Cyan peg.
+		/// Refills the board, undoing DisableAll: every hole becomes an enabled Cyan peg.
 		/// </summary>
-		protected virtual void PreOrderTraversal(Node current)
+		protected virtual void EnableAll(Node current)
 		{
 			if(current != null)
 			{
 				current.Value.Enabled = true;
 				current.Value.BackColor = Color.Cyan;
-				PreOrderTraversal(current.BottomLeft);
-				PreOrderTraversal(current.BottomRight);				
+				EnableAll(current.BottomLeft);
+				EnableAll(current.BottomRight);				
 			}
 		}
 		#endregion
@@ -1032,7 +1031,7 @@ namespace TeeGame
 		{
 			// Colours, counters and step flags all go back to the starting state. With Begin true,
 			// the next click picks the hole to empty.
-			PreOrderTraversal(root);
+			EnableAll(root);
 			label2.Text = "Select a tee to be removed...";
 			Jumping = false;
 			Begin = true;
@@ -1051,7 +1050,7 @@ namespace TeeGame
 			{
 				btnUnReg.Visible = false;
 				// Unlocks a board that DisableAll locked by refilling and re-enabling every hole.
-				PreOrderTraversal(root);
+				EnableAll(root);
 			}
 		}
 
